@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.ApplicationServices;
+using PickElementsByOrder.Models;
+
+
+namespace PickElementsByOrder.ModelView
+{
+    class RevitMethods
+    {
+
+        /// <summary>
+        /// Runs the pick loop inside the constructor, so creating this object starts picking at
+        /// once.
+        /// </summary>
+        public RevitMethods(PickElementPanel pickElementPanel, UIDocument _uiDoc)
+        {
+            List<ElementId> pickedId = new List<ElementId>();
+            Selection selectedObjects = _uiDoc.Selection;
+            int countnumber = 0;
+            bool IsPickNotCancel = true;
+            while (IsPickNotCancel)
+            {
+                try
+                {
+                    Reference pickedObject = selectedObjects.PickObject(ObjectType.Element);
+                    pickedId.Add(pickedObject.ElementId);
+                    countnumber++;
+                }
+                catch (Exception ex)
+                {
+                    IsPickNotCancel = false;
+                }
+
+               
+            }
+            // pickedId is created above and never null, so the list dialog always shows, even
+            // after zero picks.
+            if (pickedId != null)
+            {
+                ShowElementList(_uiDoc, pickedId, "Pick Objects:");
+            }
+
+            // init updateelements 
+            UpdataElements = new List<RevitElements>();
+            int strPickedN = 0;
+            foreach (ElementId id in pickedId)
+            {
+                strPickedN++;
+                RevitElements rooomTestData = new RevitElements();
+                Element element = _uiDoc.Document.GetElement(id);
+                // Every row gets the total pick count, not its own position; strPickedN holds the
+                // position.
+                rooomTestData.PickedNum = countnumber.ToString();
+                rooomTestData.ElementId = element.Id.IntegerValue.ToString();
+                rooomTestData.FamilyName = element.GetType().Name;
+                rooomTestData.FamilyType = element.GetType().Name;
+                // Holds the integer id, not the UniqueId that PickElementPanel stores in this
+                // field.
+                rooomTestData.ElementGUID = element.Id.IntegerValue.ToString();
+                UpdataElements.Add(rooomTestData);
+            }
+
+        }
+
+       
+
+        /// <summary>
+        /// Shows one line per element in a TaskDialog; cnt counts elements but is not printed.
+        /// </summary>
+        public static void ShowElementList(UIDocument _uidoc, List<ElementId> elemIds, string header)
+        {
+
+            string lsit = "\n\n - 类 - 类型 - 名称 - Id - \r\n";
+            int cnt = 0;
+            foreach (ElementId id in elemIds)
+            {
+                cnt += 1;
+                Element e = _uidoc.Document.GetElement(id);
+                lsit += ElementToString(e);
+            }
+            lsit = header + "()" + lsit;
+            TaskDialog.Show("Revit UI lab", lsit);
+        }
+
+        public static String ElementToString(Element e)
+        {
+            if (null == e)
+            {
+                return "none";
+            }
+
+            // For material, the result would be void.
+            String name = "";
+
+            // Element types read the combined family-and-type name parameter; other elements use
+            // Name.
+            if (e is ElementType)
+            {
+                Parameter p = e.get_Parameter(
+                  BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM);
+
+                if (null != p)
+                {
+                    name = p.AsString();
+                }
+            }
+            else
+            {
+                name = e.Name;
+            }
+
+            // Category is null for some elements, and this line then throws.
+            return e.GetType().Name
+              + "; " + e.Category.Name
+              + "; " + name
+              + "; " + e.Id.IntegerValue.ToString()
+              + "\r\n";
+}
+    
+
+     
+        public List<RevitElements> UpdataElements { get; set; }
+
+    }
+}
