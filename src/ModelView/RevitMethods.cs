@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.ApplicationServices;
 using PickElementsByOrder.Models;
 
