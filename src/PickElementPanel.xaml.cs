@@ -49,10 +49,19 @@ namespace PickElementsByOrder
 
         #region Cell button  OK
         /// <summary>
+        /// Starts a new list: forgets the earlier picks, then picks as Add does.
+        /// </summary>
+        private void Click_new_Click(object sender, RoutedEventArgs e)
+        {
+            elementIds.Clear();
+            Click_add_Click(sender, e);
+        }
+
+        /// <summary>
         /// Picks elements until the user cancels, then fills the grid with one row per pick,
         /// numbered in pick order.
         /// </summary>
-        private void Click_new_Click(object sender, RoutedEventArgs e)
+        private void Click_add_Click(object sender, RoutedEventArgs e)
         {
             ObservableCollection<RevitElements> collectionElements = new ObservableCollection<RevitElements>();
             List<RevitElements> listElementsAll = new List<RevitElements>();
@@ -70,8 +79,8 @@ namespace PickElementsByOrder
                 {
                    // elementIds No.1 pick and add  
                     Reference pickedObject = selectedObjects.PickObject(ObjectType.Element);
-                    // elementIds is a field and never cleared, so a second Pick New keeps the
-                    // earlier picks and numbers them again from the start.
+                    // elementIds is a field, so the new picks follow the earlier ones and the
+                    // whole list is numbered again from the start.
                     elementIds.Add(pickedObject.ElementId);
                     countnumber++;
                 }
@@ -139,9 +148,31 @@ namespace PickElementsByOrder
             return dataTable;
         }
 
+        /// <summary>
+        /// Fills the grid from a CSV file that Export wrote; Add and Delete go on from its rows.
+        /// </summary>
         private void Click_load_Click(object sender, RoutedEventArgs e)
         {
-            
+            OpenFileDialog openFileDialog = new OpenFileDialog { Filter = "CSV files (*.csv)|*.csv" };
+            if (openFileDialog.ShowDialog() != true)
+            {
+                return;
+            }
+            ObservableCollection<RevitElements> collectionElements = new ObservableCollection<RevitElements>();
+            // Skips the header row that ExportCSV writes; cells come back as text in its column order.
+            foreach (object[] row in ImportCSV(openFileDialog.FileName).Cast<object[]>().Skip(1))
+            {
+                RevitElements revitElements = new RevitElements();
+                revitElements.PickedNum = Convert.ToString(row[0]);
+                revitElements.ElementId = Convert.ToString(row[1]);
+                revitElements.FamilyName = Convert.ToString(row[2]);
+                revitElements.FamilyType = Convert.ToString(row[3]);
+                revitElements.ElementGUID = Convert.ToString(row[4]);
+                collectionElements.Add(revitElements);
+            }
+            CollectionViewSource itemCollectionViewSourceRevit = (CollectionViewSource) FindResource("ItemCollectionViewSourceRevit");
+            itemCollectionViewSourceRevit.Source = collectionElements;
+            elementIds = collectionElements.Select(revitElements => new ElementId(int.Parse(revitElements.ElementId))).ToList();
         }
 
        
@@ -150,14 +181,26 @@ namespace PickElementsByOrder
         #region Click_OK
        
 
-        private void Click_add_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
+        /// <summary>
+        /// Removes the selected rows, and their ids from elementIds so that Add does not bring
+        /// them back.
+        /// </summary>
         private void Click_del_Click(object sender, RoutedEventArgs e)
         {
-
+            if (this.dataGridElements.SelectedIndex == -1)
+            {
+                MessageBox.Show("Please Select At least One Item");
+                return;
+            }
+            CollectionViewSource itemCollectionViewSourceRevit = (CollectionViewSource) FindResource("ItemCollectionViewSourceRevit");
+            ObservableCollection<RevitElements> collectionElements = (ObservableCollection<RevitElements>) itemCollectionViewSourceRevit.Source;
+            // Copied first, as removing a row changes SelectedItems; the grid's blank new-item row
+            // is no RevitElements and is passed over.
+            foreach (RevitElements selectedRevit in this.dataGridElements.SelectedItems.OfType<RevitElements>().ToList())
+            {
+                collectionElements.Remove(selectedRevit);
+                elementIds.Remove(elementIds.Find(id => id.IntegerValue.ToString() == selectedRevit.ElementId));
+            }
         }
 
         private void Click_hide_Click(object sender, RoutedEventArgs e)
