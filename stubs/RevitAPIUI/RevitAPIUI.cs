@@ -119,18 +119,12 @@ namespace Autodesk.Revit.UI
 
     public class PushButton
     {
-        public PushButton(PushButtonData data)
-        {
-            Name = data.Name;
-            ItemText = data.Text;
-            AssemblyName = data.AssemblyName;
-            ClassName = data.ClassName;
-        }
+        private readonly PushButtonData _data;
 
-        public string Name { get; }
-        public string ItemText { get; }
-        public string AssemblyName { get; }
-        public string ClassName { get; }
+        public PushButton(PushButtonData data) { _data = data; }
+
+        public string AssemblyName => _data.AssemblyName;
+        public string ClassName => _data.ClassName;
         public string ToolTip { get; set; }
         public ImageSource LargeImage { get; set; }
     }
