@@ -67,6 +67,12 @@ namespace PickElementsByOrder
             List<RevitElements> listElementsAll = new List<RevitElements>();
 
             string strNumExpression = textStartNum.Text;
+            // Checked before picking, so a start number that is not a whole number costs no picks.
+            if (!int.TryParse(strNumExpression, out _))
+            {
+                MessageBox.Show("Please Enter A Whole Start Number");
+                return;
+            }
             Selection selectedObjects = _uiDoc.Selection;
             int countnumber = 0;
             bool IsPickNotCancel = true;
@@ -91,8 +97,6 @@ namespace PickElementsByOrder
             }
             // create data   
             string prefix = textPrefix.Text;
-            // Throws FormatException if the start box is empty or not a whole number; the picks
-            // are still kept in elementIds.
             int strStartNum = Convert.ToInt32(strNumExpression);
             foreach (ElementId id in elementIds)
             {
@@ -105,8 +109,8 @@ namespace PickElementsByOrder
                 revitElements.FamilyName = _uiDoc.Document.GetElement(id).GetType().Name;
                 var typeId = _uiDoc.Document.GetElement(id).GetTypeId();
                 // Elements without a type return InvalidElementId, GetElement returns null and
-                // this line throws.
-                revitElements.FamilyType = _uiDoc.Document.GetElement(typeId).Name;
+                // the type stays empty.
+                revitElements.FamilyType = _uiDoc.Document.GetElement(typeId)?.Name;
                 revitElements.ElementGUID = _uiDoc.Document.GetElement(id).UniqueId.ToString();
                 collectionElements.Add(revitElements);
                 strStartNum = strStartNum + 1;
@@ -240,7 +244,8 @@ namespace PickElementsByOrder
         }
 
         /// <summary>
-        /// Mirror of hide for the selected row; UnhideElements changes the view.
+        /// Mirror of hide for the selected row; UnhideElements changes the view, so it runs in a
+        /// transaction.
         /// </summary>
         private void Click_unhide_Click(object sender, RoutedEventArgs e)
         {
@@ -259,7 +264,12 @@ namespace PickElementsByOrder
                     ICollection<ElementId> IDs = new List<ElementId>();
                     ElementId elementId = this._doc.GetElement(selectedRevit.ElementGUID).Id;
                     IDs.Add(elementId);
-                    _uiDoc.ActiveView.UnhideElements(IDs);
+                    using (Transaction transaction = new Transaction(_doc, "Unhide"))
+                    {
+                        transaction.Start();
+                        _uiDoc.ActiveView.UnhideElements(IDs);
+                        transaction.Commit();
+                    }
                 }
                 catch (Exception)
                 {

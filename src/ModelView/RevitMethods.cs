@@ -52,15 +52,11 @@ namespace PickElementsByOrder.ModelView
                 strPickedN++;
                 RevitElements rooomTestData = new RevitElements();
                 Element element = _uiDoc.Document.GetElement(id);
-                // Every row gets the total pick count, not its own position; strPickedN holds the
-                // position.
-                rooomTestData.PickedNum = countnumber.ToString();
+                rooomTestData.PickedNum = strPickedN.ToString();
                 rooomTestData.ElementId = element.Id.IntegerValue.ToString();
                 rooomTestData.FamilyName = element.GetType().Name;
-                rooomTestData.FamilyType = element.GetType().Name;
-                // Holds the integer id, not the UniqueId that PickElementPanel stores in this
-                // field.
-                rooomTestData.ElementGUID = element.Id.IntegerValue.ToString();
+                rooomTestData.FamilyType = _uiDoc.Document.GetElement(element.GetTypeId())?.Name;
+                rooomTestData.ElementGUID = element.UniqueId;
                 UpdataElements.Add(rooomTestData);
             }
 
@@ -69,7 +65,7 @@ namespace PickElementsByOrder.ModelView
        
 
         /// <summary>
-        /// Shows one line per element in a TaskDialog; cnt counts elements but is not printed.
+        /// Shows one line per element in a TaskDialog, with the element count in the header.
         /// </summary>
         public static void ShowElementList(UIDocument _uidoc, List<ElementId> elemIds, string header)
         {
@@ -82,7 +78,7 @@ namespace PickElementsByOrder.ModelView
                 Element e = _uidoc.Document.GetElement(id);
                 lsit += ElementToString(e);
             }
-            lsit = header + "()" + lsit;
+            lsit = header + "(" + cnt + ")" + lsit;
             TaskDialog.Show("Revit UI lab", lsit);
         }
 
@@ -113,9 +109,9 @@ namespace PickElementsByOrder.ModelView
                 name = e.Name;
             }
 
-            // Category is null for some elements, and this line then throws.
+            // Category is null for some elements; its column is then empty.
             return e.GetType().Name
-              + "; " + e.Category.Name
+              + "; " + e.Category?.Name
               + "; " + name
               + "; " + e.Id.IntegerValue.ToString()
               + "\r\n";

@@ -37,10 +37,16 @@ namespace Autodesk.Revit.DB
         public ApplicationServices.Application Application { get; } = new ApplicationServices.Application();
 
         /// <summary>
+        /// True while a transaction is open; the model changes only then.
+        /// </summary>
+        public bool IsModifiable { get; internal set; }
+
+        /// <summary>
         /// Stand-in only: puts the element into the model with the next id and a new UniqueId.
         /// </summary>
         public T Add<T>(T element) where T : Element
         {
+            element.Document = this;
             element.Id = new ElementId(_elements.Count + 1);
             element.UniqueId = Guid.NewGuid() + "-" + element.Id.IntegerValue.ToString("x8");
             _elements.Add(element.Id.IntegerValue, element);
@@ -74,6 +80,7 @@ namespace Autodesk.Revit.DB
 
     public class Element
     {
+        public Document Document { get; internal set; }
         public ElementId Id { get; internal set; }
         public string UniqueId { get; internal set; }
         public string Name { get; set; }
@@ -109,8 +116,25 @@ namespace Autodesk.Revit.DB
 
         public void UnhideElements(ICollection<ElementId> elementIds)
         {
+            if (!Document.IsModifiable)
+            {
+                throw new InvalidOperationException("The view can't be changed outside a transaction.");
+            }
             HiddenIds.ExceptWith(elementIds.Select(id => id.IntegerValue));
         }
+    }
+
+    public class Transaction : IDisposable
+    {
+        private readonly Document _document;
+
+        public Transaction(Document document, string name) { _document = document; }
+
+        public void Start() { _document.IsModifiable = true; }
+
+        public void Commit() { _document.IsModifiable = false; }
+
+        public void Dispose() { _document.IsModifiable = false; }
     }
 
     public class Reference
