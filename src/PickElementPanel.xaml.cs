@@ -97,12 +97,12 @@ namespace PickElementsByOrder
             }
             // create data   
             string prefix = textPrefix.Text;
-            int strStartNum = Convert.ToInt32(strNumExpression);
+            int startNum = Convert.ToInt32(strNumExpression);
             foreach (ElementId id in elementIds)
             {
                 RevitElements revitElements = new RevitElements();
                 // With prefix "A" and start 1, three picks give A1, A2, A3.
-                revitElements.PickedNum = prefix + strStartNum;
+                revitElements.PickedNum = prefix + startNum;
                 revitElements.ElementId = _uiDoc.Document.GetElement(id).Id.IntegerValue.ToString();
                 // This is the .NET class name of the element, such as FamilyInstance or Wall, not
                 // a Revit family name.
@@ -113,7 +113,7 @@ namespace PickElementsByOrder
                 revitElements.FamilyType = _uiDoc.Document.GetElement(typeId)?.Name;
                 revitElements.ElementGUID = _uiDoc.Document.GetElement(id).UniqueId.ToString();
                 collectionElements.Add(revitElements);
-                strStartNum = strStartNum + 1;
+                startNum = startNum + 1;
             }
             // item souce
             CollectionViewSource itemCollectionViewSourceRevit = (CollectionViewSource) FindResource("ItemCollectionViewSourceRevit");
@@ -288,15 +288,15 @@ namespace PickElementsByOrder
 
           
             List<string[]> convertedList = new List<string[]>();
-            string[] header1 = { "PickedNum", "ElementId", "FamilyName", "FamilyType", "ElementGUID" };
-            convertedList.Add(header1);
+            string[] header = { "PickedNum", "ElementId", "FamilyName", "FamilyType", "ElementGUID" };
+            convertedList.Add(header);
             // With 3 picked rows, Items.Count is 4 and the loop writes rows 0 to 2.
             for (int i = 0; i < index -1 ; i++)
             {
                 //RevitElements convert from the object type
                 RevitElements revitCase = revitElements[i];
-                string[] temArry = { revitCase.PickedNum, revitCase.ElementId, revitCase.FamilyName, revitCase.FamilyType, revitCase.ElementGUID };
-                convertedList.Add(temArry);
+                string[] row = { revitCase.PickedNum, revitCase.ElementId, revitCase.FamilyName, revitCase.FamilyType, revitCase.ElementGUID };
+                convertedList.Add(row);
             }
             string folderPath = this.textPath.Text;
             // An empty path box falls back to the user's Documents folder.
@@ -502,9 +502,9 @@ namespace PickElementsByOrder
         public void SaveData(StringBuilder data, string filePath)
         {
 
-            using (StreamWriter streamWriter1 = new StreamWriter(filePath))
+            using (StreamWriter streamWriter = new StreamWriter(filePath))
             {
-                streamWriter1.WriteLine(data);
+                streamWriter.WriteLine(data);
             }
         }
 
@@ -555,13 +555,13 @@ namespace PickElementsByOrder
             {
                 // CurrentItem is the focused row, which can differ from the selected rows when
                 // several are selected.
-                RevitElements listelments = this.dataGridElements.CurrentItem as RevitElements;
-                if (listelments == null)
+                RevitElements selectedRevit = this.dataGridElements.CurrentItem as RevitElements;
+                if (selectedRevit == null)
                 {
                     return;
                 }
                 // ElementId holds the integer id as text, so it is parsed back before selecting.
-                ShowElement(_uiDoc, listelments.ElementId);
+                ShowElement(_uiDoc, selectedRevit.ElementId);
             }
             catch (Exception)
             {
@@ -593,11 +593,11 @@ namespace PickElementsByOrder
             ICollection<ElementId> elementIds = new List<ElementId>();
             ICollection<int> ids = new List<int>();
             int selectedObjectCount = 0;
-            foreach (var elementdatda in elements)
+            foreach (var elementData in elements)
             {
-                int elementNumber = Convert.ToInt32(elementdatda.ElementId);
-                ElementId elementidda = new ElementId(elementNumber);
-                elementIds.Add(elementidda);
+                int elementNumber = Convert.ToInt32(elementData.ElementId);
+                ElementId elementId = new ElementId(elementNumber);
+                elementIds.Add(elementId);
                 selectedObjectCount++;
             }
             _uiDoc.Selection.SetElementIds(elementIds);
@@ -608,8 +608,8 @@ namespace PickElementsByOrder
             // Throws FormatException when the text is not an integer.
             int elementNumber = int.Parse(eleId);
             ICollection<ElementId> elementIds = new List<ElementId>();
-            ElementId elementidda = new ElementId(elementNumber);
-            elementIds.Add(elementidda);
+            ElementId elementId = new ElementId(elementNumber);
+            elementIds.Add(elementId);
             _uiDoc.Selection.SetElementIds(elementIds);
         }
 
@@ -617,13 +617,13 @@ namespace PickElementsByOrder
         {
             try
             {
-                int selecteLine = this.dataGridElements.SelectedItems.Count;
+                int selectedCount = this.dataGridElements.SelectedItems.Count;
                 // SelectedItems is a list, not a RevitElements, so this cast always yields null.
-                RevitElements listelments = this.dataGridElements.SelectedItems as RevitElements;
+                RevitElements selectedRevit = this.dataGridElements.SelectedItems as RevitElements;
                 List<string> ids = new List<string>();
-                int intId = int.Parse(listelments.ElementId);
-                ElementId elementidda = new ElementId(intId);
-                ids.Add(listelments.ElementId);
+                int intId = int.Parse(selectedRevit.ElementId);
+                ElementId elementId = new ElementId(intId);
+                ids.Add(selectedRevit.ElementId);
             }
             catch (Exception)
             {

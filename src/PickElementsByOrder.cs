@@ -35,13 +35,13 @@ namespace PickElementsByOrder
 
             // The class name string must match EntryCommand's full name exactly, or Revit cannot
             // run the button.
-            PushButton pushButton1 = ribbonPanel.AddItem(new PushButtonData("PickElementsByOrder", "4D Sequence", thisAssemblyPath, "PickElementsByOrder.EntryCommand")) as PushButton;
-            pushButton1.ToolTip = "Pick and Record Elements by selected order.";
+            PushButton pushButton = ribbonPanel.AddItem(new PushButtonData("PickElementsByOrder", "4D Sequence", thisAssemblyPath, "PickElementsByOrder.EntryCommand")) as PushButton;
+            pushButton.ToolTip = "Pick and Record Elements by selected order.";
             // Pack URI resolves only if the image is compiled into this assembly as a resource at
             // that path.
-            Uri uriImage3 = new Uri("pack://application:,,,/PickElementsByOrder;component/Resources/4DSequence.png");
-            BitmapImage largeImage3 = new BitmapImage(uriImage3);
-            pushButton1.LargeImage = largeImage3;
+            Uri uriImage = new Uri("pack://application:,,,/PickElementsByOrder;component/Resources/4DSequence.png");
+            BitmapImage largeImage = new BitmapImage(uriImage);
+            pushButton.LargeImage = largeImage;
             #endregion
             return Result.Succeeded;
 

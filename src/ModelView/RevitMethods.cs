@@ -46,18 +46,18 @@ namespace PickElementsByOrder.ModelView
 
             // init updateelements 
             UpdataElements = new List<RevitElements>();
-            int strPickedN = 0;
+            int pickedNumber = 0;
             foreach (ElementId id in pickedId)
             {
-                strPickedN++;
-                RevitElements rooomTestData = new RevitElements();
+                pickedNumber++;
+                RevitElements revitElements = new RevitElements();
                 Element element = _uiDoc.Document.GetElement(id);
-                rooomTestData.PickedNum = strPickedN.ToString();
-                rooomTestData.ElementId = element.Id.IntegerValue.ToString();
-                rooomTestData.FamilyName = element.GetType().Name;
-                rooomTestData.FamilyType = _uiDoc.Document.GetElement(element.GetTypeId())?.Name;
-                rooomTestData.ElementGUID = element.UniqueId;
-                UpdataElements.Add(rooomTestData);
+                revitElements.PickedNum = pickedNumber.ToString();
+                revitElements.ElementId = element.Id.IntegerValue.ToString();
+                revitElements.FamilyName = element.GetType().Name;
+                revitElements.FamilyType = _uiDoc.Document.GetElement(element.GetTypeId())?.Name;
+                revitElements.ElementGUID = element.UniqueId;
+                UpdataElements.Add(revitElements);
             }
 
         }
@@ -70,16 +70,16 @@ namespace PickElementsByOrder.ModelView
         public static void ShowElementList(UIDocument _uidoc, List<ElementId> elemIds, string header)
         {
 
-            string lsit = "\n\n - 类 - 类型 - 名称 - Id - \r\n";
+            string list = "\n\n - 类 - 类型 - 名称 - Id - \r\n";
             int cnt = 0;
             foreach (ElementId id in elemIds)
             {
                 cnt += 1;
                 Element e = _uidoc.Document.GetElement(id);
-                lsit += ElementToString(e);
+                list += ElementToString(e);
             }
-            lsit = header + "(" + cnt + ")" + lsit;
-            TaskDialog.Show("Revit UI lab", lsit);
+            list = header + "(" + cnt + ")" + list;
+            TaskDialog.Show("Revit UI lab", list);
         }
 
         public static String ElementToString(Element e)
