@@ -64,7 +64,6 @@ namespace PickElementsByOrder
         private void Click_add_Click(object sender, RoutedEventArgs e)
         {
             ObservableCollection<RevitElements> collectionElements = new ObservableCollection<RevitElements>();
-            List<RevitElements> listElementsAll = new List<RevitElements>();
 
             string strNumExpression = textStartNum.Text;
             // Checked before picking, so a start number that is not a whole number costs no picks.
@@ -74,7 +73,6 @@ namespace PickElementsByOrder
                 return;
             }
             Selection selectedObjects = _uiDoc.Selection;
-            int countnumber = 0;
             bool IsPickNotCancel = true;
             // PickObject throws when the user presses Esc or cancels; that exception is the only
             // way out of this loop.
@@ -88,9 +86,8 @@ namespace PickElementsByOrder
                     // elementIds is a field, so the new picks follow the earlier ones and the
                     // whole list is numbered again from the start.
                     elementIds.Add(pickedObject.ElementId);
-                    countnumber++;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     IsPickNotCancel = false;                  
                 }
@@ -111,7 +108,7 @@ namespace PickElementsByOrder
                 // Elements without a type return InvalidElementId, GetElement returns null and
                 // the type stays empty.
                 revitElements.FamilyType = _uiDoc.Document.GetElement(typeId)?.Name;
-                revitElements.ElementGUID = _uiDoc.Document.GetElement(id).UniqueId.ToString();
+                revitElements.ElementGUID = _uiDoc.Document.GetElement(id).UniqueId;
                 collectionElements.Add(revitElements);
                 startNum = startNum + 1;
             }
@@ -220,7 +217,6 @@ namespace PickElementsByOrder
                      MessageBox.Show("Please Select At least One Item");
                      return; 
                     }
-                    int selectNumber = this.dataGridElements.SelectedItems.Count;
 
                     RevitElements selectedRevit = this.dataGridElements.SelectedItem as RevitElements;
                      ICollection<ElementId> IDs = new List<ElementId>();
@@ -258,7 +254,6 @@ namespace PickElementsByOrder
                         MessageBox.Show("Please Select At least One Item");
                         return;
                     }
-                    int selectNumber = this.dataGridElements.SelectedItems.Count;
 
                     RevitElements selectedRevit = this.dataGridElements.SelectedItem as RevitElements;
                     ICollection<ElementId> IDs = new List<ElementId>();
@@ -283,8 +278,7 @@ namespace PickElementsByOrder
             // the loop stops one short.
             int index = this.dataGridElements.Items.Count;
            
-            List<RevitElements> revitElements = new List<RevitElements>();
-            revitElements = Enumerable.OfType<RevitElements>(dataGridElements.Items).ToList();
+            List<RevitElements> revitElements = dataGridElements.Items.OfType<RevitElements>().ToList();
 
           
             List<string[]> convertedList = new List<string[]>();
@@ -308,8 +302,7 @@ namespace PickElementsByOrder
             }
             else
             {
-                string path = folderPath;
-                ExportCSV(path, convertedList);
+                ExportCSV(folderPath, convertedList);
                 MessageBox.Show(" CSV File Has Successfully Exported To Your Assigned Path");
             }
           
@@ -373,7 +366,7 @@ namespace PickElementsByOrder
                             else if (v.Contains("."))
                                 row[i] = Double.Parse(v);
                             else
-                                row[i] = (object)Convert.ToInt32(v);
+                                row[i] = Convert.ToInt32(v);
                         }
                         catch (Exception)
                         {
@@ -409,10 +402,9 @@ namespace PickElementsByOrder
 
         private void SaveToCSV(string docPath)
         {
-            DataTable table = new DataTable();
-             // Expects the ItemsSource to be a DataView; with the ObservableCollection that Pick
-             // New sets, this cast throws.
-             table = ((DataView)this.dataGridElements.ItemsSource).ToTable();
+            // Expects the ItemsSource to be a DataView; with the ObservableCollection that Pick
+            // New sets, this cast throws.
+            DataTable table = ((DataView)this.dataGridElements.ItemsSource).ToTable();
             string tables = WriteDataTable(table);
 
             if (!File.Exists(docPath))
@@ -434,11 +426,11 @@ namespace PickElementsByOrder
             {
                 if (lastColumn != dataColumn.ColumnName)
                 {
-                    tempstring += dataColumn.ColumnName.ToString() + ",";
+                    tempstring += dataColumn.ColumnName + ",";
                 }
                 else
                 {
-                    tempstring += dataColumn.ColumnName.ToString() + "\n";
+                    tempstring += dataColumn.ColumnName + "\n";
                 }
             }
             foreach (DataRow dataRow in dataTable.Rows)
@@ -472,9 +464,9 @@ namespace PickElementsByOrder
             {
                 // Commas in names and values become semicolons, so the column count stays fixed.
                 if (i == dtData.Columns.Count - 1)
-                    sb.Append(dtData.Columns[i].ColumnName.ToString().Replace(",", ";"));
+                    sb.Append(dtData.Columns[i].ColumnName.Replace(",", ";"));
                 else
-                    sb.Append(dtData.Columns[i].ColumnName.ToString().Replace(",", ";") + ',');
+                    sb.Append(dtData.Columns[i].ColumnName.Replace(",", ";") + ',');
             }
 
             //Append new line character. 
@@ -591,14 +583,11 @@ namespace PickElementsByOrder
         public static void ShowElements(UIDocument _uiDoc, List<RevitElements> elements)
         {
             ICollection<ElementId> elementIds = new List<ElementId>();
-            ICollection<int> ids = new List<int>();
-            int selectedObjectCount = 0;
             foreach (var elementData in elements)
             {
                 int elementNumber = Convert.ToInt32(elementData.ElementId);
                 ElementId elementId = new ElementId(elementNumber);
                 elementIds.Add(elementId);
-                selectedObjectCount++;
             }
             _uiDoc.Selection.SetElementIds(elementIds);
         }
@@ -617,7 +606,6 @@ namespace PickElementsByOrder
         {
             try
             {
-                int selectedCount = this.dataGridElements.SelectedItems.Count;
                 // SelectedItems is a list, not a RevitElements, so this cast always yields null.
                 RevitElements selectedRevit = this.dataGridElements.SelectedItems as RevitElements;
                 List<string> ids = new List<string>();

@@ -86,7 +86,7 @@ namespace PickElementsByOrder
             {
                 // Throws if the panel already exists on the tab; the empty catch lets the lookup
                 // below find it.
-                RibbonPanel panelTools = a.CreateRibbonPanel(tab, "Tools");
+                a.CreateRibbonPanel(tab, "Tools");
             }
             catch { }
 

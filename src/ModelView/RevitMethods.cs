@@ -20,7 +20,6 @@ namespace PickElementsByOrder.ModelView
         {
             List<ElementId> pickedId = new List<ElementId>();
             Selection selectedObjects = _uiDoc.Selection;
-            int countnumber = 0;
             bool IsPickNotCancel = true;
             while (IsPickNotCancel)
             {
@@ -28,9 +27,8 @@ namespace PickElementsByOrder.ModelView
                 {
                     Reference pickedObject = selectedObjects.PickObject(ObjectType.Element);
                     pickedId.Add(pickedObject.ElementId);
-                    countnumber++;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     IsPickNotCancel = false;
                 }
