@@ -47,7 +47,7 @@ namespace PickElementsByOrder
             dataGridElements.SelectionChanged += dataGridElements_SelectionChanged;
         }
 
-        #region Cell button  OK
+        #region Cell button
         /// <summary>
         /// Starts a new list: forgets the earlier picks, then picks as Add does.
         /// </summary>
@@ -81,7 +81,7 @@ namespace PickElementsByOrder
               
                 try
                 {
-                   // elementIds No.1 pick and add  
+                   // pick and add to elementIds
                     Reference pickedObject = selectedObjects.PickObject(ObjectType.Element);
                     // elementIds is a field, so the new picks follow the earlier ones and the
                     // whole list is numbered again from the start.
@@ -179,7 +179,7 @@ namespace PickElementsByOrder
        
         #endregion
 
-        #region Click_OK
+        #region Click
        
 
         /// <summary>
@@ -520,7 +520,7 @@ namespace PickElementsByOrder
         #endregion
 
 
-        #region Click-Selected Path  ok
+        #region Click-Selected Path
        
 
         /// <summary>
